@@ -162,7 +162,7 @@ public class StrikeZoneControler : MonoBehaviour {
 		//もし超えたら
 		if(Power>CriticalHitRemit)
 		{
-			return false;
+			return true;
 		}
 		return false;
 	}
