@@ -167,10 +167,10 @@ public static class Program
 		for (; shown < canvas.childCount; shown++)
 		{
 			var text = canvas.GetChild(shown).GetComponent<Text>();
-			if (text.gameObject.GetComponent<HitTextScript>() != null)
+			if (text.GetComponent<HitTextScript>() != null)
 				Console.WriteLine($"step {step}: hit text \"{text.text}\"" + (text.color.Equals(Color.red) ? " in red" : ""));
 		}
-		var now = score.text + ", combo " + (combo.activeSelf ? comboCount.text : "-");
+		var now = score.text + ", combo " + (combo.activeSelf && comboCount.text != "" ? comboCount.text : "-");
 		if (now != screen) Console.WriteLine($"step {step}: {screen = now}");
 	}
 }

@@ -259,6 +259,7 @@ public class GameTests
 		Assert.Equal("350", result.ScoreText.text);
 		Assert.True(ads.bannerUp);
 
+		File.Delete(Application.persistentDataPath + "/screenShot.png");
 		var stdout = Console.Out;
 		var output = new StringWriter();
 		Console.SetOut(output);
