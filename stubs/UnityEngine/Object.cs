@@ -77,7 +77,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag => gameObject.tag;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		internal Component Clone() => (Component)MemberwiseClone();
 	}
