@@ -108,10 +108,10 @@ public class Meteo : MonoBehaviour {
 	void Damage()
 	{
 		Life.LifeDecrement ();
-		GameObject Error = (GameObject)Instantiate(Doon, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(Doon, transform.position, Quaternion.identity);
 
 		// GameObject生成
-		GameObject Hit = (GameObject)Instantiate(HitText, transform.position, Quaternion.identity) as GameObject;
+		GameObject Hit = (GameObject)Instantiate(HitText, transform.position, Quaternion.identity);
 		Hit.GetComponent<HitTextScript>().SetText("Miss");
         Hit.GetComponent<HitTextScript>().SetTextColor();
 
@@ -132,11 +132,11 @@ public class Meteo : MonoBehaviour {
 	{
         //ヒットエフェクト表示
         if (EffectFLG){
-			GameObject Hiteffect = (GameObject)Instantiate(HitEffect, transform.position, Quaternion.identity) as GameObject;
+			Instantiate(HitEffect, transform.position, Quaternion.identity);
 		}
 
         // GameObject生成
-        GameObject Hit = (GameObject)Instantiate(HitText, transform.position, Quaternion.identity) as GameObject;
+        GameObject Hit = (GameObject)Instantiate(HitText, transform.position, Quaternion.identity);
 		// A rock that was never struck shows "0 Hit" and adds 0 to the score.
 		Hit.GetComponent<HitTextScript>().SetText(HitCount + " Hit");
 

@@ -106,7 +106,7 @@ public class MeteoMaker : MonoBehaviour {
         SetMeteoPositionAndDirection();
 
         //隕石生成
-        GameObject meteo = (GameObject)Instantiate(this.Meteo, MeteoPosition, transform.rotation) as GameObject;
+        GameObject meteo = (GameObject)Instantiate(this.Meteo, MeteoPosition, transform.rotation);
         meteo.transform.parent = Enemy.transform;
 
         //隕石の物理挙動を制御
@@ -132,7 +132,7 @@ public class MeteoMaker : MonoBehaviour {
         SetMeteoPositionAndDirection();
 
         //爆弾生成
-        GameObject Bom = (GameObject)Instantiate(this.Bom, MeteoPosition, transform.rotation) as GameObject;
+        GameObject Bom = (GameObject)Instantiate(this.Bom, MeteoPosition, transform.rotation);
         Bom.transform.parent = Canvas.transform;
 
         //爆弾の物理挙動を制御

@@ -107,7 +107,7 @@ public class StrikeZoneControler : MonoBehaviour {
 	
 		//-再生処理以下-------------------
 		//エネミーの位置にパーティクルを作成
-		GameObject ObjHitEffect = Instantiate(HitEffect,meteo.transform.position,transform.rotation) as GameObject;
+		Instantiate(HitEffect,meteo.transform.position,transform.rotation);
 
 	}
 
@@ -126,7 +126,7 @@ public class StrikeZoneControler : MonoBehaviour {
 
 		//-再生処理以下-------------------
 		//エネミーの位置にパーティクルを作成
-		GameObject ObjHitEffect = Instantiate(HitEffect,tekyu.transform.position,transform.rotation) as GameObject;
+		Instantiate(HitEffect,tekyu.transform.position,transform.rotation);
 
 
 	}
@@ -147,7 +147,7 @@ public class StrikeZoneControler : MonoBehaviour {
 
 		//-再生処理以下-------------------
 		//エネミーの位置にパーティクルを作成
-		GameObject ObjHitEffect = Instantiate(HitEffect,Bom.transform.position,transform.rotation) as GameObject;
+		Instantiate(HitEffect,Bom.transform.position,transform.rotation);
 
 
 	}
