@@ -156,10 +156,9 @@ public class MeteoMaker : MonoBehaviour {
     {
 
         //乱数のレンジを決める
-        float Rang2 = Random.Range(-MeteoRange, MeteoRange);
         // X lies in world units between -MeteoRange and MeteoRange; Y is the spawner's starting
         // height.
-        MeteoX = Rang2;
+        MeteoX = Random.Range(-MeteoRange, MeteoRange);
 
         //ランダム方向を設定する
         Meteovx = Random.Range(-MeteoDir, MeteoDir);

@@ -90,8 +90,6 @@ public class StrikeZoneControler : MonoBehaviour {
 		//隕石に速度を入れる
 		meteo.transform.GetComponent<Rigidbody2D>().AddForce(new Vector2(PowerX,PowerY), ForceMode2D.Force);
 
-		//パワーを抽出
-		var Power = Mathf.Abs(PowerX) +Mathf.Abs(PowerY);
 
 
 
